@@ -1,0 +1,9 @@
+namespace ElsaBex
+{
+    public class WircModel
+    {
+        public WircModel(byte model)
+        {
+        }
+    }
+}
