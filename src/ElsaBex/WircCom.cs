@@ -80,8 +80,8 @@ namespace ElsaBex
             COM_PARAMID_POWER_SETTINGS,
             COM_PARAMID_BUZZER_CTRL,
             COM_PARAMID_INPUT_LOCKTIME,
-            COM_PARAMID_RADIO_CTRL,
             COM_PARAMID_RADIO_GROUP,
+            COM_PARAMID_RADIO_CTRL,
             COM_PARAMID_MIN_PULSE_LENGTH,
             COM_PARAMID_AUTHORIZED_DEVICES_SN
         };
@@ -233,7 +233,7 @@ namespace ElsaBex
 
                 if (wircUart.inBufferLen > 0)
                 {
-                    string inStr = new string(wircUart.inBuffer);
+                    string inStr = new string(wircUart.inBuffer, 0, wircUart.inBufferLen);
                     NewLogReceived(inStr);
                 }
 
@@ -418,6 +418,7 @@ namespace ElsaBex
             txFrame.Data[4] = (byte)(sn2);
             txFrame.Data[5] = (byte)(sn2 >> 8);
             txFrame.Length = 6;
+            txFrame.Header[1] = 0x01; // acq bit set
 
             wircUart.addFrameToTheSendingQueue(txFrame);
         }
