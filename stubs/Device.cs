@@ -31,7 +31,7 @@ namespace DeviceStandIn
         private int state;
         private byte sum1;
         private ushort radioTestCounter;
-        private byte radioLevel = 0xC8;
+        private readonly byte radioLevel = 0xC8;
 
         public int AcksReceived { get; private set; }
 
