@@ -81,15 +81,35 @@ namespace Tests
         [Fact]
         public void ReceivedFramesAreCheckedAndTakenOnce()
         {
-            // a radio test frame with wrong sums, then a good one twice
+            // a radio test frame with wrong sums, then a good one twice, numbered 0x10 as its acks are
             device.WriteRaw(new byte[] { 0x10, 0x02, 0x05, 0x00, 0x84, 0x00, 0x01, 0x00, 0xC8, 0x10, 0x03, 0x00, 0x00 });
-            device.Send(0x05, 0x00, 0x84, 0x00, 0x02, 0x00, 0xC8);
-            device.Send(0x05, 0x00, 0x84, 0x00, 0x02, 0x00, 0xC8);
+            device.Send(0x10, 0x00, 0x84, 0x00, 0x02, 0x00, 0xC8);
+            device.Send(0x10, 0x00, 0x84, 0x00, 0x02, 0x00, 0xC8);
 
             Assert.True(Receive(() => device.AcksReceived == 2));
             Assert.Equal(1, uart.rxCrcErrorCnt);
             Assert.Equal(1, uart.RxFrameToRead);
             Assert.Equal(0x02, uart.ReadFrame().Data[2]);
+        }
+
+        [Fact]
+        public void EveryQueuedFrameIsSent()
+        {
+            // more frames without ack request than the queue holds, then a full frame of DLE bytes
+            for (int i = 0; i < 40; i++)
+            {
+                Frame frame = Request(0x02, 0x0B, 0x00);
+                frame.Header[1] = 0x00;
+                uart.addFrameToTheSendingQueue(frame);
+                uart.TxHandle();
+            }
+            byte[] dles = Enumerable.Repeat((byte)0x10, 30).ToArray();
+            uart.addFrameToTheSendingQueue(Request(0x02, 0x10, dles));
+            uart.TxHandle();
+
+            string expected = string.Concat(Enumerable.Repeat("param 0B = 00\r\n", 40)) + "param 10 = " + BitConverter.ToString(dles) + "\r\n";
+            Assert.True(Receive(() => text.Length >= expected.Length));
+            Assert.Equal(expected, text);
         }
 
         [Fact]

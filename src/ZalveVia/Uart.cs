@@ -130,7 +130,7 @@ namespace ZalveVia
         
         public int TxHandle()
         {
-            byte[] data = new byte[50];
+            byte[] data = new byte[2 + 2 * (2 + COM_ALVATEC_DATA_MAX_LENGTH) + 4]; // every byte may be a doubled DLE
             // Check for frames to send
 
             if (txTimeOutCnt > 0)
@@ -199,9 +199,18 @@ namespace ZalveVia
                             txStatus[txRdPtr] = STS_FRAME_WAIT_FOR_ACK;
                             txTimeOutCnt = TX_TIMEOUT_VALUE;
                         }
+                        else if (txRdPtr == txRdBasePtr)
+                        {
+                            // no frame before it waits for an ack: release it now
+                            txStatus[txRdPtr] = STS_FRAME_FREE;
+                            txBuffer[txRdPtr] = null;
+                            txRdBasePtr = (txRdBasePtr + 1) & (BUFFER_SIZE - 1);
+                            txFrameCnt--;
+                        }
                         else
                         {
-                            txStatus[txRdPtr] = STS_FRAME_FREE;
+                            // released in ackReceived with the frames before it
+                            txStatus[txRdPtr] = STS_FRAME_WAIT_FOR_RELEASE;
                         }
                     }
                     txRdPtr = (txRdPtr + 1) & (BUFFER_SIZE - 1);
@@ -454,7 +463,11 @@ namespace ZalveVia
             crcl += crch;
             data[7] = crcl;
             data[8] = crch;
-            serialPort.Write(data, 0, 9);
+            if (frameSeqN == _DLE)
+            {
+                Array.Copy(data, 2, data, 3, 7); // the frame nb is a DLE: double it
+            }
+            serialPort.Write(data, 0, (frameSeqN == _DLE) ? 10 : 9);
         }
 
         public Frame ReadFrame()
