@@ -249,7 +249,7 @@ namespace ZalveVia
             try
             {
                 // Get SerialPort available data
-                while (serialPort.BytesToRead > 0)
+                while ((serialPort.BytesToRead > 0) && (inStringPtr < inBuffer.Length - 1))
                 {
                     byte tmp = (byte)serialPort.ReadByte();
 
@@ -338,6 +338,9 @@ namespace ZalveVia
                             } else if(tmp == _STX)
                             {
                                 rxByteCnt = 0;
+                                rxCrc_0 = 0x00;
+                                rxCrc_1 = 0x00;
+                                rxFrame = new Frame();
                                 rxState = 2;
                             } else
                             {
