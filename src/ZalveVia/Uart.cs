@@ -178,8 +178,8 @@ namespace ZalveVia
                                 data[dataCnt++] = _DLE;
                             }
                         }
-                        data[dataCnt++] = 0x10;
-                        data[dataCnt++] = 0x03;
+                        data[dataCnt++] = _DLE;
+                        data[dataCnt++] = _ETX;
                         data[dataCnt++] = sum1;
                         data[dataCnt++] = sum0;
 
@@ -453,13 +453,13 @@ namespace ZalveVia
             byte crch = 0x00;
             byte crcl = 0x00;
 
-            data[0] = 0x10;
-            data[1] = 0x02;
+            data[0] = _DLE;
+            data[1] = _STX;
             data[2] = frameSeqN; //frame nb
-            data[3] = 0x10;      // control   
-            data[4] = 0x10;      // control
-            data[5] = 0x10;
-            data[6] = 0x03;
+            data[3] = COM_ALVATEC_SIGNAL_ACK; // control
+            data[4] = _DLE;      // control is a DLE: doubled
+            data[5] = _DLE;
+            data[6] = _ETX;
             crch+= data[2];
             crcl += crch;
             crch+= data[4];
