@@ -143,7 +143,7 @@ namespace ZalveVia
 
             while (txRdPtr != txWrPtr)
              {
-                if (txFrameWaitingAckCnt < COM_ALVATEC_SIGNAL_ACK) // Limitation to 16 frames being sent
+                if (txFrameWaitingAckCnt < BUFFER_SIZE / 2) // Limitation to 16 frames being sent
                 {
                     if ((txStatus[txRdPtr] == STS_FRAME_TO_SEND) || (txStatus[txRdPtr] == STS_FRAME_TO_RESEND))
                     {
@@ -410,7 +410,7 @@ namespace ZalveVia
                     }
                 }
                 // release the sequence slot half a buffer ahead
-                rxStatus[(rxFrame.Header[0] + COM_ALVATEC_SIGNAL_ACK) & (BUFFER_SIZE - 1)] = STS_FRAME_FREE;
+                rxStatus[(rxFrame.Header[0] + BUFFER_SIZE / 2) & (BUFFER_SIZE - 1)] = STS_FRAME_FREE;
                 // frame received, send acknowledgement
                 sendAckWithoutData(rxFrame.Header[0]);
             }
