@@ -450,8 +450,8 @@ namespace ZalveVia
         private void sendAckWithoutData(byte frameSeqN)
         {
             byte[] data = new byte[10];
-            byte crch = 0x00;
-            byte crcl = 0x00;
+            byte sum0 = 0x00;
+            byte sum1 = 0x00;
 
             data[0] = _DLE;
             data[1] = _STX;
@@ -460,12 +460,12 @@ namespace ZalveVia
             data[4] = _DLE;      // control is a DLE: doubled
             data[5] = _DLE;
             data[6] = _ETX;
-            crch+= data[2];
-            crcl += crch;
-            crch+= data[4];
-            crcl += crch;
-            data[7] = crcl;
-            data[8] = crch;
+            sum0+= data[2];
+            sum1 += sum0;
+            sum0+= data[4];
+            sum1 += sum0;
+            data[7] = sum1;
+            data[8] = sum0;
             if (frameSeqN == _DLE)
             {
                 Array.Copy(data, 2, data, 3, 7); // the frame nb is a DLE: double it
