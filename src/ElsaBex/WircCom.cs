@@ -295,7 +295,7 @@ namespace ElsaBex
             txFrame.Data[0] = COM_ALVATEC_MSGID_PARAM_RD;
             txFrame.Data[1] = paramId;
             txFrame.Length = 2;
-            txFrame.Header[1] = 0x01; // acq bit set
+            txFrame.Header[1] = COM_ALVATEC_SIGNAL_ACK_REQ;
 
             wircUart.addFrameToTheSendingQueue(txFrame);
         }
@@ -313,7 +313,7 @@ namespace ElsaBex
                     switch(paramId)
                     {
                         case COM_PARAMID_ALVATEC_PROTOCOL_VERSION:
-                            if (frame.Data[2] != 1)
+                            if (frame.Data[2] != COM_ALVATEC_PROTOCOL_VERSION)
                             {
                                 ClosePort();
                             }
@@ -403,7 +403,7 @@ namespace ElsaBex
             txFrame.Data[1] = COM_PARAMID_BUZZER_CTRL;
             txFrame.Data[2] = buzzerOn ? (byte)0x01 : (byte)0x00;
             txFrame.Length = 3;
-            txFrame.Header[1] = 0x01; // acq bit set
+            txFrame.Header[1] = COM_ALVATEC_SIGNAL_ACK_REQ;
 
             wircUart.addFrameToTheSendingQueue(txFrame);
         }
@@ -418,7 +418,7 @@ namespace ElsaBex
             txFrame.Data[4] = (byte)(sn2);
             txFrame.Data[5] = (byte)(sn2 >> 8);
             txFrame.Length = 6;
-            txFrame.Header[1] = 0x01; // acq bit set
+            txFrame.Header[1] = COM_ALVATEC_SIGNAL_ACK_REQ;
 
             wircUart.addFrameToTheSendingQueue(txFrame);
         }
@@ -430,7 +430,7 @@ namespace ElsaBex
             txFrame.Data[2] = (byte)(lt1);
             txFrame.Data[3] = (byte)(lt1 >> 8);
             txFrame.Length = 4;
-            txFrame.Header[1] = 0x01; // acq bit set
+            txFrame.Header[1] = COM_ALVATEC_SIGNAL_ACK_REQ;
 
             wircUart.addFrameToTheSendingQueue(txFrame);
         }
@@ -441,7 +441,7 @@ namespace ElsaBex
             txFrame.Data[1] = COM_PARAMID_MIN_PULSE_LENGTH;
             txFrame.Data[2] = data;
             txFrame.Length = 3;
-            txFrame.Header[1] = 0x01; // acq bit set
+            txFrame.Header[1] = COM_ALVATEC_SIGNAL_ACK_REQ;
 
             wircUart.addFrameToTheSendingQueue(txFrame);
         }
@@ -452,7 +452,7 @@ namespace ElsaBex
             txFrame.Data[1] = COM_PARAMID_RADIO_CTRL;
             txFrame.Data[2] = data;
             txFrame.Length = 3;
-            txFrame.Header[1] = 0x01; // acq bit set
+            txFrame.Header[1] = COM_ALVATEC_SIGNAL_ACK_REQ;
 
             wircUart.addFrameToTheSendingQueue(txFrame);
         }
@@ -463,7 +463,7 @@ namespace ElsaBex
             txFrame.Data[1] = COM_PARAMID_RADIO_GROUP;
             txFrame.Data[2] = data;
             txFrame.Length = 3;
-            txFrame.Header[1] = 0x01; // acq bit set
+            txFrame.Header[1] = COM_ALVATEC_SIGNAL_ACK_REQ;
 
             wircUart.addFrameToTheSendingQueue(txFrame);
         }
@@ -476,7 +476,7 @@ namespace ElsaBex
             txFrame.Data[2] = seq;
             txFrame.Data[3] = time;
             txFrame.Length = 4;
-            txFrame.Header[1] = 0x01; // acq bit set
+            txFrame.Header[1] = COM_ALVATEC_SIGNAL_ACK_REQ;
 
             wircUart.addFrameToTheSendingQueue(txFrame);
         }
