@@ -118,8 +118,7 @@ namespace ElsaBex
             {
                 if (portName.Length > 4)
                 {
-                    char[] tmp = portName.ToCharArray();
-                    if ((tmp[portName.Length - 1] > '9') || (tmp[portName.Length - 1] < '0'))
+                    if ((portName[portName.Length - 1] > '9') || (portName[portName.Length - 1] < '0'))
                     {
                         portName = portName.Substring(0, portName.Length - 1);
                     }
